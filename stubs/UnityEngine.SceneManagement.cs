@@ -1,0 +1,24 @@
+// Stand-in for Unity's UnityEngine.SceneManagement: the frame loads the scene asked for at its end.
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        internal static Scene activeScene;
+        internal static string sceneToLoad;
+
+        public static Scene GetActiveScene()
+        {
+            return activeScene;
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            sceneToLoad = sceneName;
+        }
+    }
+}
