@@ -38,7 +38,7 @@ public static class Game
             try
             {
                 Do(command);
-                Print();
+                if (Application.isPlaying) Print();
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
             {
@@ -82,6 +82,8 @@ public static class Game
                 if (!EventSystem.current.MovePointer(GameObject.Find(words[1]))) Console.WriteLine("no UI element " + words[1] + " to point at");
                 if (words[0] == "press")
                 {
+                    // The pointer rests on the element for a frame before the press, as a hand moves.
+                    Engine.Frame();
                     Input.leftButtonDown = true;
                     EventSystem.current.Press();
                 }
