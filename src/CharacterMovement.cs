@@ -35,6 +35,7 @@ public class CharacterMovement : MonoBehaviour {
         agent.updateRotation = false;
         agent.updateUpAxis = false;
         target = transform.position;
+        lastPosition = transform.position;
         characterRigidBody = gameObject.GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();
     }
