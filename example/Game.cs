@@ -29,7 +29,6 @@ public static class Game
     static void Main()
     {
         Begin();
-        Engine.Frame();
         Print();
         Console.WriteLine(Commands);
         string command;
@@ -48,7 +47,7 @@ public static class Game
     }
 
     /// <summary>
-    /// Makes the assets and loads the first scene, as pressing play does.
+    /// Makes the assets, loads the first scene and runs its first frame, as pressing play does.
     /// </summary>
     public static void Begin()
     {
@@ -61,8 +60,10 @@ public static class Game
         guard = Character("Guard", "guard_face");
         hero = Character("Hero", "hero_face");
         narrator = Character("", null);
+        Input.mousePosition = new Vector3(0, 0, 0);
         Engine.sceneBuilder = Build;
         Engine.LoadNow("Street");
+        Engine.Frame();
     }
 
     public static void Do(string command)
