@@ -86,7 +86,6 @@ public static class Game
                     // The pointer rests on the element for a frame before the press, as a hand moves.
                     Engine.Frame();
                     Input.leftButtonDown = true;
-                    EventSystem.current.Press();
                 }
                 break;
             case "wait":

@@ -35,8 +35,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Start for new behaviours, trigger and mouse messages, Update, coroutines, agents, then a
-        /// scene load that was asked for.
+        /// Start for new behaviours, trigger and mouse messages, a press on the UI, Update, coroutines,
+        /// agents, then a scene load that was asked for.
         /// </summary>
         public static void Frame()
         {
@@ -49,6 +49,7 @@ namespace UnityEngine
             }
             Triggers();
             Mouse();
+            EventSystem.current.Press();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.destroyed)) Send(behaviour, "Update");
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.destroyed))
             {

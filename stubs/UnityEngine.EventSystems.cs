@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.EventSystems: the host's pointer on a UI element, its enter and
-// exit messages and a press there.
+// exit messages and a press there, which the frame hands to its Button.
 using System.Linq;
 using UnityEngine.UI;
 
@@ -63,11 +63,11 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
-        /// Host's part: a left press where the pointer is invokes the Button there.
+        /// Called by the frame before Update: a left press where the pointer is invokes the Button there.
         /// </summary>
-        public void Press()
+        internal void Press()
         {
-            if (IsPointerOverGameObject()) pointerOver.GetComponent<Button>()?.onClick.Invoke();
+            if (Input.GetMouseButtonDown(0) && IsPointerOverGameObject()) pointerOver.GetComponent<Button>()?.onClick.Invoke();
         }
     }
 }
