@@ -97,11 +97,11 @@ public class DialogueLine : DialougeElement
     {
         if (lines.Length == 0) yield break;
 
-        foreach (string textLine in lines)
+        for (int i = 0; i < lines.Length; i++)
         {
-            yield return TypeText(textLine);
-            // Compares by text, so an earlier line equal to the last one skips its wait.
-            if (textLine != lines[lines.Length - 1]) yield return new WaitUntil(() => buttonPressed == true);
+            yield return TypeText(lines[i]);
+            // Every line but the last waits for a press, even one whose text repeats the last.
+            if (i != lines.Length - 1) yield return new WaitUntil(() => buttonPressed == true);
             buttonPressed = false;
         }
         // The last line waits for one more press before closing and chaining on.
