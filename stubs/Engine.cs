@@ -35,11 +35,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Start for new behaviours, trigger and mouse messages, a press on the UI, Update, coroutines,
-        /// agents, then a scene load that was asked for.
+        /// A scene load that was asked for, Start for new behaviours, trigger and mouse messages, a press
+        /// on the UI, Update, coroutines and agents.
         /// </summary>
         public static void Frame()
         {
+            if (SceneManager.sceneToLoad != null)
+            {
+                string sceneName = SceneManager.sceneToLoad;
+                SceneManager.sceneToLoad = null;
+                LoadNow(sceneName);
+            }
             Time.time += Time.deltaTime;
             MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
@@ -60,12 +66,6 @@ namespace UnityEngine
             }
             foreach (NavMeshAgent agent in Object.FindObjectsOfType<NavMeshAgent>()) agent.Move();
             Input.leftButtonDown = false;
-            if (SceneManager.sceneToLoad != null)
-            {
-                string sceneName = SceneManager.sceneToLoad;
-                SceneManager.sceneToLoad = null;
-                LoadNow(sceneName);
-            }
         }
 
         private static float FlatDistance(Vector3 a, Vector3 b)

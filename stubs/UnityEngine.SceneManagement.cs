@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.SceneManagement: the frame loads the scene asked for at its end.
+// Stand-in for Unity's UnityEngine.SceneManagement: the next frame loads the scene asked for.
 namespace UnityEngine.SceneManagement
 {
     public struct Scene
