@@ -83,7 +83,7 @@ public class WorldTests : GameTest
         Assert.Equal(Color.white, Get<SpriteRenderer>("Sign").color);
 
         Play("wait 1", "point 3 3");
-        EventSystem.current.MovePointer(GameObject.Find("Quit"));
+        EventSystem.current.MovePointer(GameObject.Find("Canvas"));
         Input.mousePosition = new Vector3(-1, 1, 0);
         Input.leftButtonDown = true;
         Engine.Frame();
