@@ -132,7 +132,7 @@ public static class Game
         }
     }
 
-    static string Text(Transform parent, string child)
+    public static string Text(Transform parent, string child)
     {
         return parent.Find(child).GetComponent<TextMeshProUGUI>().text;
     }

@@ -1,4 +1,3 @@
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,7 +11,7 @@ public class DialogueTests : GameTest
 
     static string Body(string box)
     {
-        return Part(box, "Body").GetComponent<TextMeshProUGUI>().text;
+        return Game.Text(GameObject.Find(box).transform, "Body");
     }
 
     static bool Shown(string box)
@@ -34,7 +33,7 @@ public class DialogueTests : GameTest
     {
         Play("click -2 0", "wait 1", "click -1 1");
         Assert.Equal("H", Body("DialogueBoxL"));
-        Assert.Equal("Guard", Part("DialogueBoxL", "NameBar").Find("Name").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("Guard", Game.Text(Part("DialogueBoxL", "NameBar"), "Name"));
         Assert.Equal("guard_face", Part("DialogueBoxL", "Mugshot").GetComponent<Image>().sprite.name);
         Assert.True(Get<AudioSource>("DialogueBoxL").isPlaying);
 
@@ -65,8 +64,8 @@ public class DialogueTests : GameTest
     public void ChoiceShowsItsLabelsAndLeadsToItsOwnBranch()
     {
         TalkToTheChoice();
-        Assert.Equal("Show the coin", Part("Choice1", "Label").GetComponent<TextMeshProUGUI>().text);
-        Assert.Equal("Wait", Part("Choice2", "Label").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("Show the coin", Game.Text(GameObject.Find("Choice1").transform, "Label"));
+        Assert.Equal("Wait", Game.Text(GameObject.Find("Choice2").transform, "Label"));
         Assert.Null(GameObject.Find("Choice3"));
 
         Play("press Choice1");
