@@ -20,7 +20,7 @@ public class DialogueLine : DialougeElement
     [SerializeField] private bool triggerNow;
     public string[] lines;
 
-    [SerializeReference] private DialougeElement nextDialogueElement;
+    [SerializeField] private DialougeElement nextDialogueElement;
 
     private DialogueBox dialogueBox;
 

@@ -11,7 +11,7 @@ public class DialougeAction : DialougeElement
 
     private DialogueBox dialogueBox;
 
-    [SerializeReference] private DialougeElement nextDialogueElement;
+    [SerializeField] private DialougeElement nextDialogueElement;
 
     // Update is called once per frame
     void Update()

@@ -29,8 +29,8 @@ public class DialougeIfBlock : DialougeElement
     [SerializeField] private CompareType compareType;
     [SerializeField] private int valueToCompare;
 
-    [SerializeReference] private DialougeElement nextIfTrue;
-    [SerializeReference] private DialougeElement nextIfFalse;
+    [SerializeField] private DialougeElement nextIfTrue;
+    [SerializeField] private DialougeElement nextIfFalse;
 
     // Update is called once per frame
     void Update()

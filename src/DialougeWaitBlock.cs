@@ -11,7 +11,7 @@ public class DialougeWaitBlock : DialougeElement
     [SerializeField] private bool triggerNow;
     public float waitTime;
 
-    [SerializeReference] private DialougeElement nextDialogueElement;
+    [SerializeField] private DialougeElement nextDialogueElement;
 
     // Update is called once per frame
     void Update()

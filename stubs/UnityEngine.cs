@@ -398,11 +398,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeReference : Attribute
-    {
-    }
-
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string fileName;
