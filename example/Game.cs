@@ -169,6 +169,7 @@ public static class Game
         ask.characterReference = new ScriptableObjectReference { value = hero };
         ask.choice1 = new DialougeChoice.DialogueChoice { text = "Show the coin", next = check };
         ask.choice2 = new DialougeChoice.DialogueChoice { text = "Wait", next = wait };
+        ask.choice3.text = "";
         check.value = coins;
         Set(check, "compareType", "GreaterThanOrEqual", "valueToCompare", 1, "nextIfTrue", open,
             "nextIfFalse", Line(talk.AddComponent<DialogueLine>(), guard, true, null, "No coin, no entry."));

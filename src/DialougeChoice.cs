@@ -71,10 +71,10 @@ public class DialougeChoice : DialougeElement
         dialogueBox.choice2.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = choice2.text;
         dialogueBox.choice3.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = choice3.text;
 
-        // Only a null text hides a button; an empty string still shows an empty button.
-        dialogueBox.choice1.gameObject.SetActive(choice1.text != null);
-        dialogueBox.choice2.gameObject.SetActive(choice2.text != null);
-        dialogueBox.choice3.gameObject.SetActive(choice3.text != null);
+        // An empty or null text hides its button.
+        dialogueBox.choice1.gameObject.SetActive(!string.IsNullOrEmpty(choice1.text));
+        dialogueBox.choice2.gameObject.SetActive(!string.IsNullOrEmpty(choice2.text));
+        dialogueBox.choice3.gameObject.SetActive(!string.IsNullOrEmpty(choice3.text));
 
         dialogueBox.Display();
         if (character.displayName != "" && character.displayName != null) dialogueBox.SetCharacterName(character.displayName);
