@@ -146,7 +146,7 @@ public static class Game
         player.AddComponent<Rigidbody2D>();
         Set(player.AddComponent<CharacterMovement>(), "playerData", playerData, "moveCollider", player.GetComponent<Collider2D>());
         Canvas();
-        new GameObject("Marker").AddComponent<Place____________________________________________Holder>();
+        new GameObject("Marker").AddComponent<PlaceHolder>();
         if (scene == "House")
         {
             DialogueLine welcome = new GameObject("Welcome").AddComponent<DialogueLine>();

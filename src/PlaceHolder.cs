@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Has no behaviour; only its presence on an object matters.
 /// </summary>
-public class  Place____________________________________________Holder : MonoBehaviour
+public class PlaceHolder : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
